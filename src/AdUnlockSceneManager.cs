@@ -84,8 +84,8 @@ public class AdUnlockSceneManager : BaseSceneManager
         }
         else
         {
-            // Plays the miss sound through the BGM path when no ad is ready.
-            AudioManager.Instance.PlayBgm( SoundId.ID.SE_MISS, true );
+            // Plays the miss sound when no ad is ready.
+            AudioManager.Instance.PlayOneShotSe( SoundId.ID.SE_MISS );
         }
     }
 

@@ -36,9 +36,8 @@ public class BaseSceneManager : MonoBehaviour
         if( mTimeMeter >= 1f )
         {
             SubUpdateBySec();
-            // Reset to 0 instead of subtracting 1, so the leftover fraction of a frame is lost
-            // each second.
-            mTimeMeter = 0f;
+            // The second is taken off, so the leftover fraction of a frame carries over.
+            mTimeMeter -= 1f;
 
             // プレイ時間を記録しておく
             Global.Instance.GetSystemSD().AddTotalPlayTime( 1 );

@@ -128,6 +128,7 @@ public class UnitPirates : BaseUnit {
 	// 攻撃
 	//--------------------------------
 	protected override void SubDoAttack(SlingDirectionId.ID dir,float powerX,float powerY) {
+		SetLeftFlg((powerX < 0f));
 		// No final sound is played here; each branch plays its own, and the Shoot helpers add the
 		// projectile sounds.
 		switch( dir ) {

@@ -63,16 +63,15 @@ public class UnitWarrior : BaseUnit
 				ChangePic(PIC_IDX_ATK_T);
 				break;
 			case SlingDirectionId.ID.TOP_RIGHT:
-				// When the jump is refused the sideways pose is set, but the diagonal pose below
-				// always replaces it.
+				// When the jump is refused the sideways dash and its pose are used instead.
 				if (DoUnitJump(powerY * JUMP_POWER * 1.2f)){
 					//空中不可
 					DoWalk(powerX * 1f);
+					ChangePic(PIC_IDX_ATK_TR);
 				}else{
 					DoWalk(powerX * ((IsJumping())? 1f : JUMP_POWER));
 					ChangePic(PIC_IDX_ATK_R);
 				}
-				ChangePic(PIC_IDX_ATK_TR);
 				break;
 			case SlingDirectionId.ID.RIGHT:
 				DoWalk(powerX * ((IsJumping())? 1f : JUMP_POWER));

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// デバッグ表示パネル（デバッグ時のみシーンが表示する）
+public class DebugPanel : MonoBehaviour
+{
+}
