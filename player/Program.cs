@@ -17,6 +17,19 @@ public static class Player
     {
         Engine.SceneLoader = name => LoadScene(name);
         string first = args.Length > 0 ? args[0] : "PreTitleScene";
+        // What the select screen (not part of this program) would have chosen: mode=ARCADE, unlock=WARRIOR.
+        foreach (string arg in args.Skip(1))
+        {
+            string[] pair = arg.Split('=');
+            if (pair[0] == "mode")
+            {
+                Global.Instance.GetShareData().mGameMode = Enum.Parse<GameModeId.ID>(pair[1]);
+            }
+            else if (pair[0] == "unlock")
+            {
+                Global.Instance.GetShareData().mUnlockTargetUnitId = Enum.Parse<UnitId.ID>(pair[1]);
+            }
+        }
         Engine.Report("[scene] " + first);
         LoadScene(first);
         string line;
@@ -152,6 +165,7 @@ public static class Player
             {
                 case Text text: line += " text \"" + text.text.Replace("\r\n", "|") + "\" " + text.color; break;
                 case Image image: line += " image " + (image.sprite != null ? image.sprite.name : "-") + " " + image.color; break;
+                case Camera camera: line += " camera background " + camera.backgroundColor; break;
                 case SpriteRenderer sprite: line += " sprite " + (sprite.sprite != null ? sprite.sprite.name : "-") + " " + sprite.color; break;
                 case BaseUnit unit: line += " " + unit.GetUnitId() + " life " + unit.GetLife() + "/" + unit.GetMaxLife() + (unit.IsCpu() ? " cpu" : " player"); break;
             }

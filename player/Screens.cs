@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 // The scenes other than the battle, built in code as their scene files would hold them. The caller
 // brackets Build() with Engine.BeginLoad()/EndLoad(). Button names: BtnDirectionNormal,
-// BtnDirectionReverse, BtnGameStart (FirstPlayScene); BtnBgm1..BtnBgm10, BtnSe1..BtnSe10, BtnStore,
+// BtnDirectionReverse, BtnGameStart (FirstPlayScene); BtnBgm and BtnSe (ten each, pressed as "BtnBgm N"), BtnStore,
 // BtnReview, BtnTwitter, BtnMoreGame, BtnPrivacyPolicy, BtnBack (OptionScene); BtnBack (RankingScene);
 // BtnLookAd, BtnBack (AdUnlockScene).
 public static class Screens
@@ -71,8 +71,8 @@ public static class Screens
         manager.BF_LABEL_VOLUME = Label("BfLabelVolume", content, 0, 140);
         manager.BF_LABEL_BGM = Label("BfLabelBgm", content, -60, 125);
         manager.BF_LABEL_SE = Label("BfLabelSe", content, -60, 110);
-        manager.LIST_BGM_BTN = new List<OptionVolumeButton> { VolumeButton("BtnBgm1", SceneParts.Child("BgmRow", content, 0, 125).transform, manager) };
-        manager.LIST_SE_BTN = new List<OptionVolumeButton> { VolumeButton("BtnSe1", SceneParts.Child("SeRow", content, 0, 110).transform, manager) };
+        manager.LIST_BGM_BTN = new List<OptionVolumeButton> { VolumeButton("BtnBgm", SceneParts.Child("BgmRow", content, 0, 125).transform, manager) };
+        manager.LIST_SE_BTN = new List<OptionVolumeButton> { VolumeButton("BtnSe", SceneParts.Child("SeRow", content, 0, 110).transform, manager) };
 
         // Store.
         manager.BF_LABEL_STORE = Label("BfLabelStore", content, 0, 90);

@@ -21,8 +21,6 @@ public class OptionVolumeButton : MonoBehaviour
 	{
 		mIsBgm = isBgm;
 		mValue = value;
-		// The clones are named by row and value, so each one can be told apart.
-		gameObject.name = (isBgm ? "BtnBgm" : "BtnSe") + value;
 	}
 
 	public int GetValue()

@@ -98,8 +98,6 @@ public class FighterTests
 	public void EachFighterAsCpuHitsItsEnemyThroughTheColliders(UnitId.ID id)
 	{
 		TestUtil.Fresh();
-		RandomManager.Instance.GetRand();
-		Random.InitState(7);
 		BaseUnit unit = Spawn(id, -0.15f, false, true);
 		BaseUnit enemy = Spawn(UnitId.ID.KNIGHT, 0.15f, true, false);
 		for (int i = 0; i < 1200 && enemy.GetLife() == enemy.GetMaxLife(); i++)

@@ -25,9 +25,10 @@ public class ScreenTests
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir);
     }
 
+    // Pressed through the player, as a user would: "BtnBgm 3" is the third button of the BGM row.
     private static void Press(string name)
     {
-        GameObject.Find(name).GetComponent<Button>().onClick.Invoke();
+        Assert.True(Player.Command(("press " + name).Split(' ')));
     }
 
     private static string Text(string name)
@@ -38,6 +39,12 @@ public class ScreenTests
     private static float Alpha(string name)
     {
         return GameObject.Find(name).GetComponent<Image>().color.a;
+    }
+
+    private static float VolumeAlpha(bool isBgm, int value)
+    {
+        OptionSceneManager manager = GameObject.Find("OptionSceneManager").GetComponent<OptionSceneManager>();
+        return (isBgm ? manager.LIST_BGM_BTN : manager.LIST_SE_BTN)[value - 1].GetComponent<Image>().color.a;
     }
 
     [Fact]
@@ -151,8 +158,8 @@ public class ScreenTests
         Engine.Frame();
         Assert.Equal("VOLUME", Text("BfLabelVolume"));
         Assert.StartsWith("SE,BGM", Text("TxtCredit"));
-        Assert.Equal(1f, Alpha("BtnBgm5"));
-        Assert.Equal(0.25f, Alpha("BtnBgm10"));
+        Assert.Equal(1f, VolumeAlpha(true, 5));
+        Assert.Equal(0.25f, VolumeAlpha(true, 10));
         TestUtil.Frames(130);
         Assert.Equal("00:00:01", Text("BfPlayTime"));
 
@@ -171,11 +178,11 @@ public class ScreenTests
         Load("OptionScene");
         Engine.Frame();
         AudioManager.Instance.PlayBgm(SoundId.ID.BGM_TITLE);
-        Press("BtnBgm3");
+        Press("BtnBgm 3");
         Assert.Equal(3, Global.Instance.GetSystemSD().mVolumeBgm);
-        Assert.Equal(1f, Alpha("BtnBgm3"));
-        Assert.Equal(0.25f, Alpha("BtnBgm4"));
-        Assert.Equal(1f, Alpha("BtnSe5"));
+        Assert.Equal(1f, VolumeAlpha(true, 3));
+        Assert.Equal(0.25f, VolumeAlpha(true, 4));
+        Assert.Equal(1f, VolumeAlpha(false, 5));
         AudioSource music = GameObject.Find("AudioManager").GetComponentsInChildren<AudioSource>().First(s => s.clip.name == "Sounds/8bit-act01_title");
         Assert.Equal(0.3f, music.volume, 3);
     }
@@ -186,15 +193,15 @@ public class ScreenTests
         TestUtil.Fresh();
         Load("OptionScene");
         Engine.Frame();
-        Press("BtnSe2");
+        Press("BtnSe 2");
         Press("BtnBack");
 
         Restart();
         Load("OptionScene");
         Engine.Frame();
-        Assert.Equal(1f, Alpha("BtnSe2"));
-        Assert.Equal(0.25f, Alpha("BtnSe3"));
-        Press("BtnBgm7");
+        Assert.Equal(1f, VolumeAlpha(false, 2));
+        Assert.Equal(0.25f, VolumeAlpha(false, 3));
+        Press("BtnBgm 7");
         Assert.Contains("[sound] Sounds/pp_cursor_soft2 volume 0.2", TestUtil.Reports);
     }
 

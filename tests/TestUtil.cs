@@ -23,6 +23,9 @@ public static class TestUtil
         {
             t.GetField("mInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         }
+        // The CPU's choices repeat: RandomManager keeps its first clock seed no more.
+        typeof(RandomManager).GetField("mSeedResetFlg", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(RandomManager.Instance, false);
+        UnityEngine.Random.InitState(1);
     }
 
     public static void Frames(int count)
