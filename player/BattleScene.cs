@@ -20,11 +20,11 @@ public static class BattleScene
         // World at the origin: the fighters are cloned under it; one background per field id.
         WorldManager world = new GameObject("WorldManager").AddComponent<WorldManager>();
         world.LIST_UNIT_PREFAB = Prefabs.BuildUnitPrefabs();
-        Background background = Child("Background", world.transform, 0, 0).AddComponent<Background>();
+        Background background = SceneParts.Child("Background", world.transform, 0, 0).AddComponent<Background>();
         background.LIST_BACKGROUND = new List<BaseBackground>();
         for (int i = 0; i < (int)FieldId.ID.NUM; i++)
         {
-            GameObject bg = Child("Bg" + (FieldId.ID)i, background.transform, 0, 0);
+            GameObject bg = SceneParts.Child("Bg" + (FieldId.ID)i, background.transform, 0, 0);
             bg.AddComponent<SpriteRenderer>().sprite = new Sprite("bg_" + ((FieldId.ID)i).ToString().ToLower());
             // Background starts on field ZERO, so only its picture is shown before ChangeField.
             bg.SetActive(i == 0);
@@ -34,21 +34,21 @@ public static class BattleScene
         // Canvas: 180x320 units at scale 4, its origin at the screen's centre (touches arrive centred).
         Transform canvas = SceneParts.BuildCanvas();
 
-        BattleInputPanel inputPanel = Child("BattleInputPanel", canvas, 0, 0).AddComponent<BattleInputPanel>();
+        BattleInputPanel inputPanel = SceneParts.Child("BattleInputPanel", canvas, 0, 0).AddComponent<BattleInputPanel>();
 
-        Image topMask = BuildImage("ImgTopMask", canvas, 0, 148);
-        Image bottomMask = BuildImage("ImgBottomMask", canvas, 0, 0);
-        Image leftTopMask = BuildImage("ImgLeftTopMask", canvas, -90, 80);
-        Image leftBottomMask = BuildImage("ImgLeftBottomMask", canvas, -90, -80);
-        Image rightTopMask = BuildImage("ImgRightTopMask", canvas, 90, 80);
-        Image rightBottomMask = BuildImage("ImgRightBottomMask", canvas, 90, -80);
+        Image topMask = SceneParts.BuildImage("ImgTopMask", canvas, 0, 148);
+        Image bottomMask = SceneParts.BuildImage("ImgBottomMask", canvas, 0, 0);
+        Image leftTopMask = SceneParts.BuildImage("ImgLeftTopMask", canvas, -90, 80);
+        Image leftBottomMask = SceneParts.BuildImage("ImgLeftBottomMask", canvas, -90, -80);
+        Image rightTopMask = SceneParts.BuildImage("ImgRightTopMask", canvas, 90, 80);
+        Image rightBottomMask = SceneParts.BuildImage("ImgRightBottomMask", canvas, 90, -80);
 
-        TutorialBoard tutorialBoard = Child("TutorialBoard", canvas, 0, -100).AddComponent<TutorialBoard>();
-        BuildText("BfTutorial", tutorialBoard.transform, 0, 0, "DRAG AND RELEASE");
+        TutorialBoard tutorialBoard = SceneParts.Child("TutorialBoard", canvas, 0, -100).AddComponent<TutorialBoard>();
+        SceneParts.BuildLabel("BfTutorial", tutorialBoard.transform, 0, 0, "DRAG AND RELEASE");
 
-        ScoreBoard scoreBoard = Child("ScoreBoard", canvas, 0, 140).AddComponent<ScoreBoard>();
-        scoreBoard.BF_MODE = BuildText("BfMode", scoreBoard.transform, -40, 0, "");
-        scoreBoard.BF_TIME = BuildText("BfTime", scoreBoard.transform, 40, 0, "");
+        ScoreBoard scoreBoard = SceneParts.Child("ScoreBoard", canvas, 0, 140).AddComponent<ScoreBoard>();
+        scoreBoard.BF_MODE = SceneParts.BuildLabel("BfMode", scoreBoard.transform, -40, 0);
+        scoreBoard.BF_TIME = SceneParts.BuildLabel("BfTime", scoreBoard.transform, 40, 0);
 
         WorldHud hud1 = BuildHud("WorldHud1", canvas);
         WorldHud hud2 = BuildHud("WorldHud2", canvas);
@@ -59,10 +59,10 @@ public static class BattleScene
         PauseBoard pauseBoard1 = BuildPauseBoard("PauseBoard1", canvas, "");
         PauseBoard pauseBoard2 = BuildPauseBoard("PauseBoard2", canvas, "2P");
 
-        PowerRing powerRing1 = BuildPowerRing("PowerRing1", canvas);
-        PowerRing powerRing2 = BuildPowerRing("PowerRing2", canvas);
+        PowerRing powerRing1 = SceneParts.BuildPowerRing("PowerRing1", canvas);
+        PowerRing powerRing2 = SceneParts.BuildPowerRing("PowerRing2", canvas);
 
-        DebugPanel debugPanel = Child("DebugPanel", canvas, 0, 0).AddComponent<DebugPanel>();
+        DebugPanel debugPanel = SceneParts.Child("DebugPanel", canvas, 0, 0).AddComponent<DebugPanel>();
 
         // Curtain: the shared part (player/SceneParts.cs), over everything.
         SceneChangeCurtain curtain = SceneParts.BuildCurtain(canvas);
@@ -104,19 +104,19 @@ public static class BattleScene
 
     private static WorldHud BuildHud(string name, Transform canvas)
     {
-        WorldHud hud = Child(name, canvas, 0, 60).AddComponent<WorldHud>();
-        hud.BF_NAME = BuildText("BfName", hud.transform, -50, 8, "");
-        hud.BF_LIFE = BuildText("BfLife", hud.transform, -50, 0, "");
-        hud.BF_COMBO = BuildText("BfCombo", hud.transform, -50, -8, "");
+        WorldHud hud = SceneParts.Child(name, canvas, 0, 60).AddComponent<WorldHud>();
+        hud.BF_NAME = SceneParts.BuildLabel("BfName", hud.transform, -50, 8);
+        hud.BF_LIFE = SceneParts.BuildLabel("BfLife", hud.transform, -50, 0);
+        hud.BF_COMBO = SceneParts.BuildLabel("BfCombo", hud.transform, -50, -8);
         return hud;
     }
 
     // The board opens over the field; its panel holds the three buttons (named with the suffix).
     private static PauseBoard BuildPauseBoard(string name, Transform canvas, string suffix)
     {
-        PauseBoard board = Child(name, canvas, 0, 60).AddComponent<PauseBoard>();
-        board.BOARD = Child("Board", board.transform, 0, 0);
-        BuildText("BfPause", board.BOARD.transform, 0, 30, "PAUSE");
+        PauseBoard board = SceneParts.Child(name, canvas, 0, 60).AddComponent<PauseBoard>();
+        board.BOARD = SceneParts.Child("Board", board.transform, 0, 0);
+        SceneParts.BuildLabel("BfPause", board.BOARD.transform, 0, 30, "PAUSE");
         BuildButton("BtnResume" + suffix, board.BOARD.transform, 10, "RESUME", board.SwitchPauseBoard);
         BuildButton("BtnContinue" + suffix, board.BOARD.transform, -10, "CONTINUE", board.BtnContinue);
         BuildButton("BtnExit" + suffix, board.BOARD.transform, -30, "EXIT", board.BtnExit);
@@ -126,39 +126,7 @@ public static class BattleScene
 
     private static void BuildButton(string name, Transform parent, float y, string label, UnityAction onClick)
     {
-        Button button = SceneParts.BuildButton(parent, name, onClick);
-        button.transform.localPosition = new Vector3(0, y, 0);
-        BuildText("Bf" + name, button.transform, 0, 0, label);
-    }
-
-    private static PowerRing BuildPowerRing(string name, Transform canvas)
-    {
-        PowerRing ring = Child(name, canvas, 0, 0).AddComponent<PowerRing>();
-        ring.IMG_RING = BuildImage("ImgRing", ring.transform, 0, 0);
-        ring.IMG_KNOB = BuildImage("ImgKnob", ring.transform, 0, 0);
-        ring.IMG_RING.sprite = new Sprite("power_ring");
-        ring.IMG_KNOB.sprite = new Sprite("power_knob");
-        ring.IMG_RING.gameObject.SetActive(false);
-        ring.IMG_KNOB.gameObject.SetActive(false);
-        return ring;
-    }
-
-    // A label in the bitmap font with the text its scene file holds.
-    private static BitmapFont BuildText(string name, Transform parent, float x, float y, string text)
-    {
-        BitmapFont label = SceneParts.BuildLabel(parent, name);
-        label.transform.localPosition = new Vector3(x, y, 0);
-        label.GetComponent<Text>().text = text;
-        return label;
-    }
-
-    private static Image BuildImage(string name, Transform parent, float x, float y)
-    {
-        return Child(name, parent, x, y).AddComponent<Image>();
-    }
-
-    private static GameObject Child(string name, Transform parent, float x, float y)
-    {
-        return SceneParts.Child(name, parent, x, y);
+        Button button = SceneParts.BuildButton(name, parent, 0, y, onClick);
+        SceneParts.BuildLabel("Bf" + name, button.transform, 0, 0, label);
     }
 }

@@ -18,27 +18,27 @@ public static class SceneParts
     public static SceneChangeCurtain BuildCurtain(Transform canvas)
     {
         SceneChangeCurtain curtain = Child("Curtain", canvas, 0, 0).AddComponent<SceneChangeCurtain>();
-        curtain.IMG_CURTAIN = Child("ImgCurtain", curtain.transform, 0, 0).AddComponent<Image>();
-        curtain.IMG_UNIT = Child("ImgCurtainUnit", curtain.transform, 0, 20).AddComponent<Image>();
-        curtain.BF_TIME = BuildLabel(curtain.transform, "BfCurtainTime");
-        curtain.BF_TIME.transform.localPosition = new Vector3(0, -20, 0);
+        curtain.IMG_CURTAIN = BuildImage("ImgCurtain", curtain.transform, 0, 0);
+        curtain.IMG_UNIT = BuildImage("ImgCurtainUnit", curtain.transform, 0, 20);
+        curtain.BF_TIME = BuildLabel("BfCurtainTime", curtain.transform, 0, -20);
         return curtain;
     }
 
-    // A string in the bitmap font: a Text with that font, and the BitmapFont that writes it.
-    public static BitmapFont BuildLabel(Transform parent, string name)
+    // A string in the bitmap font at a local place: a Text with that font, and the BitmapFont that writes it.
+    public static BitmapFont BuildLabel(string name, Transform parent, float x, float y, string text = "")
     {
-        GameObject obj = Child(name, parent, 0, 0);
-        Text text = obj.AddComponent<Text>();
-        text.font = new Font();
-        text.font.name = "BitmapFont";
+        GameObject obj = Child(name, parent, x, y);
+        Text label = obj.AddComponent<Text>();
+        label.font = new Font();
+        label.font.name = "BitmapFont";
+        label.text = text;
         return obj.AddComponent<BitmapFont>();
     }
 
     // A button with its image; onClick stands for the scene's persistent listener (null for none).
-    public static Button BuildButton(Transform parent, string name, UnityAction onClick)
+    public static Button BuildButton(string name, Transform parent, float x, float y, UnityAction onClick)
     {
-        GameObject obj = Child(name, parent, 0, 0);
+        GameObject obj = Child(name, parent, x, y);
         obj.AddComponent<Image>();
         Button button = obj.AddComponent<Button>();
         if (onClick != null)
@@ -46,6 +46,24 @@ public static class SceneParts
             button.onClick.AddListener(onClick);
         }
         return button;
+    }
+
+    public static Image BuildImage(string name, Transform parent, float x, float y)
+    {
+        return Child(name, parent, x, y).AddComponent<Image>();
+    }
+
+    // The ring and its knob, hidden until a drag starts.
+    public static PowerRing BuildPowerRing(string name, Transform parent)
+    {
+        PowerRing ring = Child(name, parent, 0, 0).AddComponent<PowerRing>();
+        ring.IMG_RING = BuildImage("ImgRing", ring.transform, 0, 0);
+        ring.IMG_KNOB = BuildImage("ImgKnob", ring.transform, 0, 0);
+        ring.IMG_RING.sprite = new Sprite("power_ring");
+        ring.IMG_KNOB.sprite = new Sprite("power_knob");
+        ring.IMG_RING.gameObject.SetActive(false);
+        ring.IMG_KNOB.gameObject.SetActive(false);
+        return ring;
     }
 
     // An empty object under parent at a local place.
