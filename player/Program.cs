@@ -88,9 +88,11 @@ public static class Player
                 {
                     return false;
                 }
+                // Down for one frame, then up for one, so the next press is a new press.
                 Input.SetKey(KeyCode.Escape, true);
                 Engine.Frame();
                 Input.SetKey(KeyCode.Escape, false);
+                Engine.Frame();
                 return true;
             case "press":
                 return Press(w[1], w.Length > 2 ? int.Parse(w[2]) : 1);

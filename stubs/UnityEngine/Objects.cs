@@ -80,20 +80,6 @@ namespace UnityEngine
             return (T)map[original];
         }
 
-        public static void Destroy(Object obj)
-        {
-            if (obj is GameObject go)
-            {
-                go.transform.SetParent(null, false);
-                Engine.DestroyTree(go);
-            }
-            else if (obj is Component c && !(c is Transform))
-            {
-                c.gameObject.mComponents.Remove(c);
-                c.mDestroyed = true;
-            }
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target is Component c ? c.gameObject : target as GameObject;
@@ -268,27 +254,6 @@ namespace UnityEngine
         public Transform parent { get { return mParent; } set { SetParent(value); } }
 
         public Transform root { get { return mParent == null ? this : mParent.root; } }
-
-        public int childCount { get { return mChildren.Count; } }
-
-        public Transform GetChild(int index)
-        {
-            return mChildren[index];
-        }
-
-        public Transform Find(string path)
-        {
-            Transform t = this;
-            foreach (string part in path.Split('/'))
-            {
-                t = t.mChildren.Find(c => c.name == part);
-                if (t == null)
-                {
-                    return null;
-                }
-            }
-            return t;
-        }
 
         public IEnumerator GetEnumerator()
         {

@@ -148,11 +148,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path) as T;
-        }
-
         public static T[] LoadAll<T>(string path) where T : Object
         {
             var list = new List<T>();
@@ -255,7 +250,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset { get; set; }
-        public bool isTrigger { get; set; } = true;
 
         internal virtual Vector2 Size { get { return Vector2.zero; } }
 
@@ -271,7 +265,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size { get; set; } = Vector2.one;
+        public Vector2 size { get; set; } = new Vector2(1f, 1f);
 
         internal override Vector2 Size { get { return size; } }
     }

@@ -17,11 +17,6 @@ namespace UnityEngine.Events
             mListeners.Add(call);
         }
 
-        public void RemoveAllListeners()
-        {
-            mListeners.Clear();
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in mListeners.ToArray())
