@@ -11,9 +11,7 @@ public class BattleTests
         TestUtil.Fresh();
         Global.Instance.GetShareData().mUnit2CpuFlg = true;
         Global.Instance.GetPlaySD().InitPlaySaveData(GameModeId.ID.TUTORIAL);
-        Engine.BeginLoad();
-        BattleScene.Build();
-        Engine.EndLoad();
+        Player.LoadScene("BattleScene");
         TestUtil.Frames(1);
         return GameObject.Find("BattleSceneManager").GetComponent<BattleSceneManager>();
     }
