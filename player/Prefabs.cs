@@ -18,7 +18,7 @@ public static class Prefabs
 	private static readonly Vector2 BLAST_SIZE = new Vector2(0.1f, 0.1f);
 
 	/// <summary>
-	/// One prefab per fighter class (the 18 in src and KNIGHT), with the bullet prefabs they use.
+	/// One prefab per fighter class (the 19 fighter classes in src/), with the bullet prefabs they use.
 	/// </summary>
 	public static List<BaseUnit> BuildUnitPrefabs()
 	{
@@ -147,7 +147,6 @@ public static class Prefabs
 				b.LIST_PIC_BURST = Pics("aqua_burst", 3);
 			}),
 			Bullet<BulletBone>(b => b.SPRITE_POSE = PoseSprite(b, "Pose", BULLET_SIZE)),
-			Bullet<BulletCoin>(b => PoseSprite(b, "Pose", BULLET_SIZE)),
 		};
 	}
 

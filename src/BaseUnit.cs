@@ -370,7 +370,8 @@ public class BaseUnit : BaseObj
 			ChangePic(PIC_IDX_STAND);
 			return;
 		}
-		float powerX = Mathf.Cos(deg * Mathf.Deg2Rad) * power;
+		// straight up or down has no x (in float, cos of 90 degrees is not 0)
+		float powerX = Mathf.Abs(deg % 180f) == 90f ? 0f : Mathf.Cos(deg * Mathf.Deg2Rad) * power;
 		float powerY = Mathf.Sin(deg * Mathf.Deg2Rad) * power;
 		float upDeg = Mathf.Atan2(powerY, Mathf.Abs(powerX)) * Mathf.Rad2Deg;
 		SlingDirectionId.ID dir = SlingDirectionId.ID.BOTTOM;

@@ -19,8 +19,7 @@ public class BulletParamData
 public class BulletParamMaster
 {
 	/// <summary>
-	/// Damages sit in the range of the units' attack powers (8 to 16). ZERO is the fallback entry
-	/// for unknown ids, so it must stay in the map.
+	/// ZERO is the fallback entry for unknown ids, so it must stay in the map.
 	/// </summary>
 	private static readonly Dictionary<BulletId.ID, BulletParamData> PARAM_MAP = new Dictionary<BulletId.ID, BulletParamData>
 	{

@@ -7,7 +7,7 @@ public class OptionVolumeButton : MonoBehaviour
 	// 列の再描画をするシーン（複製にもコピーされる）
 	public OptionSceneManager SCENE_MANAGER;
 
-	private bool mIsBgm;
+	private bool mBgmFlg;
 	private int mValue;
 
 	// Runtime listeners are not copied to clones, so each button wires its own press.
@@ -19,7 +19,7 @@ public class OptionVolumeButton : MonoBehaviour
 	// 初期化
 	public void InitOptionVolumeButton(bool isBgm, int value)
 	{
-		mIsBgm = isBgm;
+		mBgmFlg = isBgm;
 		mValue = value;
 	}
 
@@ -38,7 +38,7 @@ public class OptionVolumeButton : MonoBehaviour
 	private void OnClick()
 	{
 		AudioManager.Instance.PlayOneShotSe(SoundId.ID.SE_BUTTON);
-		if (mIsBgm)
+		if (mBgmFlg)
 		{
 			Global.Instance.GetSystemSD().mVolumeBgm = mValue;
 			AudioManager.Instance.SetBgmVolume(mValue / 10f);

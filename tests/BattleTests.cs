@@ -19,7 +19,7 @@ public class BattleTests
     // 0 is 1P, 1 is 2P.
     private static BaseUnit[] Units(BattleSceneManager manager)
     {
-        return manager.WORLD_MANAGER.GetComponentsInChildren<BaseUnit>();
+        return manager.WORLD_MANAGER.gameObject.GetComponentsInChildren<BaseUnit>();
     }
 
     // A drag in screen pixels (y up, the centre at 360, 640), handed to the input panel as the event system would.

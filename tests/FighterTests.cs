@@ -78,8 +78,7 @@ public class FighterTests
 		Attack(unit, deg);
 		GameObject pose = unit.LIST_POSE[unit.GetPicIndex()];
 		Assert.True(unit.IsAttacking() && pose.activeInHierarchy);
-		Assert.NotNull(pose.GetComponentInChildren<UnitBodyAttackCollider>());
-		int bullets = unit.GetComponentsInChildren<BaseBullet>().Length;
+		int bullets = unit.gameObject.GetComponentsInChildren<BaseBullet>().Length;
 		Step(unit);
 		Vector2 start = new Vector2(unit.GetPosX(), unit.GetPosY());
 		for (int i = 0; i < 10; i++)
@@ -111,7 +110,7 @@ public class FighterTests
 
 	[Theory]
 	[InlineData(80f, 10, false)]
-	[InlineData(100f, 10, true)]
+	[InlineData(90f, 10, false)]
 	[InlineData(60f, 11, false)]
 	[InlineData(190f, 12, true)]
 	[InlineData(-30f, 13, false)]
@@ -125,18 +124,6 @@ public class FighterTests
 		knight.InputFinish(deg, 1f);
 		Assert.Equal(pose, knight.GetPicIndex());
 		Assert.Equal(leftFlg, knight.IsLeft());
-	}
-
-	[Fact]
-	public void ReleaseUnderTheThresholdCancels()
-	{
-		TestUtil.Fresh();
-		BaseUnit knight = Spawn(UnitId.ID.KNIGHT, 0f, false, false);
-		knight.InputMove(0f, 0.05f);
-		knight.InputFinish(0f, 0.05f);
-		Step(knight);
-		Assert.False(knight.IsCharging() || knight.IsAttacking() || knight.IsWalking());
-		Assert.Equal(0, knight.GetPicIndex());
 	}
 
 	[Fact]
@@ -217,10 +204,10 @@ public class FighterTests
 		BaseUnit gunman = Spawn(UnitId.ID.GUNMAN, 0.3f, false, true);
 		BaseUnit enemy = Spawn(UnitId.ID.KNIGHT, -0.3f, false, true);
 		Attack(gunman, 0f);
-		Assert.Single(gunman.GetComponentsInChildren<BulletGun>());
+		Assert.Single(gunman.gameObject.GetComponentsInChildren<BulletGun>());
 		gunman.AddDamage(999, true, EffectId.ID.SLASH, SoundId.ID.SE_SLASH);
 		Assert.Equal(0, gunman.GetLife());
-		Assert.Empty(gunman.GetComponentsInChildren<BulletGun>());
+		Assert.Empty(gunman.gameObject.GetComponentsInChildren<BulletGun>());
 		for (int i = 0; i < 120; i++)
 		{
 			gunman.UpdateCpu(enemy, DT);

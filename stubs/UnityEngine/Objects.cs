@@ -7,11 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute
-    {
-    }
-
     public class Object
     {
         private static int sNextId;
@@ -54,11 +49,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return mId;
-        }
-
-        public override string ToString()
-        {
-            return name;
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -224,11 +214,6 @@ namespace UnityEngine
         {
             return mGameObject.GetComponentInChildren<T>(includeInactive);
         }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return mGameObject.GetComponentsInChildren<T>(includeInactive);
-        }
     }
 
     public class Behaviour : Component
@@ -353,7 +338,7 @@ namespace UnityEngine
                 {
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        bool serialized = t.Assembly == engine || f.IsPublic || f.IsDefined(typeof(SerializeField));
+                        bool serialized = t.Assembly == engine || f.IsPublic;
                         if (serialized && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
                         {
                             f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
