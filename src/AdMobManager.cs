@@ -88,7 +88,8 @@ public class AdMobManager
         string id = ANDROID_BANNER_ID;
         string device_id = ANDROID_TEST_DEVICE_ID;
 
-        // Each call creates a new BannerView and replaces the reference held here.
+        // Each call creates a new BannerView in place of the last, which is destroyed.
+        if( mBannerView != null ) { mBannerView.Destroy(); }
         this.mBannerView = new BannerView( id, smartBanner ? AdSize.SmartBanner : AdSize.Banner, AdPosition.Bottom );
 
         AdRequest request = new AdRequest.Builder()
@@ -102,8 +103,8 @@ public class AdMobManager
         string id = ANDROID_INTER_ID;
         string device_id = ANDROID_TEST_DEVICE_ID;
 
-        // 表示済みの場合は開放する
-        if( mInterstitialCloseFlg )
+        // 表示済みでも未表示でも前の広告は開放する
+        if( mInterstitial != null )
         {
             mInterstitial.Destroy();
         }
@@ -120,7 +121,7 @@ public class AdMobManager
         // Called when the ad is closed.
         this.mInterstitial.OnAdClosed += HandleInterstitialClosed;
 
-        // Cleared so the new ad is not destroyed before it has been shown.
+        // The new ad has not been shown and closed yet.
         mInterstitialCloseFlg = false;
     }
 

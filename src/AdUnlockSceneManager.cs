@@ -92,6 +92,9 @@ public class AdUnlockSceneManager : BaseSceneManager
     // ver　Unity 5.3.4p2 の場合
     public void AdsCallbackSuccess( ShowResult res )
     {
+        // 止めたBGMを再開
+        AudioManager.Instance.PlayBgm();
+
         // Only a fully watched ad unlocks; skipped or failed results change nothing.
         if( res == ShowResult.Finished )
         {

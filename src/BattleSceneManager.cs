@@ -55,8 +55,8 @@ public class BattleSceneManager : BaseSceneManager
 		// VSモードはチュートリアルモードで初期化
 		if (mGameMode == GameModeId.ID.VS)
 		{
-			// From here on mGameMode is never VS, so every check and call below sees TUTORIAL for
-			// a VS game.
+			// From here on mGameMode is never VS; only the twin camera check below reads the play
+			// data's own mode.
 			mGameMode = GameModeId.ID.TUTORIAL;
 		}
 
@@ -71,7 +71,7 @@ public class BattleSceneManager : BaseSceneManager
 		IMG_RIGHT_BOTTOM_MASK.color = IMG_BOTTOM_MASK.color;
 
 		// ツインカメラフラグを判定
-		mTwinCamera = (mGameMode == GameModeId.ID.VS && Global.Instance.GetShareData().mUnit2CpuFlg == false);
+		mTwinCamera = (Global.Instance.GetPlaySD().GetGameMode() == GameModeId.ID.VS && Global.Instance.GetShareData().mUnit2CpuFlg == false);
 
 		// オブジェクトを有効・無効化
 		CAMERA2.gameObject.SetActive(mTwinCamera);

@@ -148,7 +148,7 @@ public class BulletSummon : BaseBullet {
 						SetPic(4);
 						// Each jump faces away from the summoning user, so the skeleton hops
 						// outward from its owner.
-						SetLeftFlg(GetUser().GetPosX() < GetPosX());
+						SetLeftFlg(GetPosX() < GetUser().GetPosX());
 						DoWalk(ACTION_INTERVAL*(IsLeft()?-1:1));
 						DoJump(1f);
 						ATK_SKELETON.SetActive(true);

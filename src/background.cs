@@ -12,7 +12,7 @@ public class Background : MonoBehaviour
 	public void ChangeField(FieldId.ID id)
 	{
 		// Repeating the current field does nothing, so BgInit is not rerun.
-		if (mFieldId == id){
+		if (mActiveBackground != null && mFieldId == id){
 			return;
 		}
 		mFieldId = id;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -6,11 +7,11 @@ using Xunit;
 // The battle through BattleSceneManager, built as the player builds it; KNIGHT (1P) against the CPU's KNIGHT.
 public class BattleTests
 {
-    private static BattleSceneManager StartBattle()
+    private static BattleSceneManager StartBattle(GameModeId.ID mode = GameModeId.ID.TUTORIAL, bool unit2CpuFlg = true)
     {
         TestUtil.Fresh();
-        Global.Instance.GetShareData().mUnit2CpuFlg = true;
-        Global.Instance.GetPlaySD().InitPlaySaveData(GameModeId.ID.TUTORIAL);
+        Global.Instance.GetShareData().mUnit2CpuFlg = unit2CpuFlg;
+        Global.Instance.GetPlaySD().InitPlaySaveData(mode);
         Player.LoadScene("BattleScene");
         TestUtil.Frames(1);
         return GameObject.Find("BattleSceneManager").GetComponent<BattleSceneManager>();
@@ -70,6 +71,31 @@ public class BattleTests
         TestUtil.Frames(60);
         Assert.Contains("[stop] Sounds/8bit-act08_boss01", TestUtil.Reports);
         Assert.Contains("[scene] TitleScene", TestUtil.Reports);
+    }
+
+    [Fact]
+    public void VsGameGivesThe2PPlayerCameraHudAndTheUpperHalf()
+    {
+        BattleSceneManager manager = StartBattle(GameModeId.ID.VS, false);
+        BaseUnit[] units = Units(manager);
+        Assert.True(manager.CAMERA2.gameObject.activeInHierarchy);
+        Assert.True(manager.WORLD_HUD2.gameObject.activeInHierarchy);
+        Drag(360, 1000, 200, 1000);
+        TestUtil.Frames(20);
+        Assert.NotEqual(0.5f, units[1].GetPosX());
+        Assert.Equal(-0.5f, units[0].GetPosX());
+    }
+
+    [Fact]
+    public void FirstFieldIsShownWhateverItsId()
+    {
+        TestUtil.Fresh();
+        Background background = new GameObject("Background").AddComponent<Background>();
+        GameObject bg = new GameObject("BgZERO");
+        bg.SetActive(false);
+        background.LIST_BACKGROUND = new List<BaseBackground> { bg.AddComponent<BaseBackground>() };
+        background.ChangeField(FieldId.ID.ZERO);
+        Assert.True(bg.activeSelf);
     }
 
     [Fact]

@@ -127,6 +127,21 @@ public class FighterTests
 	}
 
 	[Fact]
+	public void SkeletonJumpsAwayFromItsSummoner()
+	{
+		TestUtil.Fresh();
+		BaseUnit necromancer = Spawn(UnitId.ID.NECROMANCER, 0f, false, UnitLockMaster.IsLiteLock(UnitId.ID.NECROMANCER));
+		Attack(necromancer, -45f);
+		BulletSummon skeleton = necromancer.gameObject.GetComponentInChildren<BulletSummon>();
+		for (int i = 0; i < 60; i++)
+		{
+			Step(necromancer);
+		}
+		Assert.True(skeleton.GetPosX() > necromancer.GetPosX());
+		Assert.False(skeleton.IsLeft());
+	}
+
+	[Fact]
 	public void JumpsAreCountedUntilLanding()
 	{
 		TestUtil.Fresh();

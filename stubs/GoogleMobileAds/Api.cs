@@ -88,6 +88,12 @@ namespace GoogleMobileAds.Api
         {
             Engine.Report("[ad] " + mSize + " hidden");
         }
+
+        public void Destroy()
+        {
+            mLoaded = false;
+            Engine.Report("[ad] " + mSize + " destroyed");
+        }
     }
 
     public class InterstitialAd
