@@ -408,6 +408,6 @@ public class BaseUnit : BaseObj
 	private void ShowEffect(EffectId.ID effect, bool leftFlg)
 	{
 		MyGameobjectUtil.SetLocalPositionXY(EFFECT.gameObject, GetPosX(), GetPosY() + EFFECT_OFFSET_Y);
-		EFFECT.PlayerEffect(effect, ColorId.ID.ZERO, leftFlg);
+		EFFECT.PlayEffect(effect, ColorId.ID.ZERO, leftFlg);
 	}
 }

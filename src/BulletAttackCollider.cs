@@ -14,12 +14,12 @@ public class BulletAttackCollider : MonoBehaviour
 			if (bodyObj != null){
 				var armsObj = bodyObj.parent;
 				if (armsObj != null){
-					var unitObj = armsObj.parent;
-					if (unitObj != null){
-						var bs = unitObj.gameObject.GetComponent<BaseBullet>();
-						if (bs != null){
+					var bulletObj = armsObj.parent;
+					if (bulletObj != null){
+						var bullet = bulletObj.gameObject.GetComponent<BaseBullet>();
+						if (bullet != null){
 							//発見
-							mBullet = bs;
+							mBullet = bullet;
 						}
 					}
 				}

@@ -9,7 +9,7 @@ public class BulletGun : BaseBullet
     /// The speed is the same for sideways and vertical shots; only the axis it is applied to
     /// changes.
     /// </summary>
-    private const float FLY_SPEED_X = 2.0f;
+    private const float FLY_SPEED = 2.0f;
 
     public GameObject POSE_YOKO;            //モーション（横）
     public GameObject POSE_TATE;            //モーション（縦）
@@ -89,7 +89,7 @@ public class BulletGun : BaseBullet
         POSE_YOKO.SetActive(true);
         POSE_TATE.SetActive(false);
 
-        SetFlyMove(FLY_SPEED_X , 0.0f);
+        SetFlyMove(FLY_SPEED , 0.0f);
 	}
 
     //============================================================
@@ -105,6 +105,6 @@ public class BulletGun : BaseBullet
         POSE_TATE.SetActive(true);
 
         // upFlg picks the sign, so the bullet moves up at +2.0 or down at -2.0.
-        SetFlyMove(0.0f , FLY_SPEED_X * (upFlg ? 1 : -1));
+        SetFlyMove(0.0f , FLY_SPEED * (upFlg ? 1 : -1));
 	}
 }

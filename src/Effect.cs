@@ -21,7 +21,7 @@ public class Effect : MonoBehaviour {
 		UpdateEffect(Time.deltaTime);
 	}
 
-	public void PlayerEffect(EffectId.ID id, ColorId.ID color = default(ColorId.ID), bool leftFlg = false)
+	public void PlayEffect(EffectId.ID id, ColorId.ID color = default(ColorId.ID), bool leftFlg = false)
 	{
 		gameObject.SetActive( true );
 		mEffectId = id;

@@ -26,7 +26,7 @@ public class MainCamera : MonoBehaviour
 
 	private void Awake()
 	{
-		resetAspet();
+		resetAspect();
 		SetZoomRatio(1f);
 	}
 
@@ -91,7 +91,7 @@ public class MainCamera : MonoBehaviour
 	// カメラ関連の設定メソッド
 	//--------------------------------
 	//アスペクト比を調整
-	private void resetAspet()
+	private void resetAspect()
 	{
 		if (mCamera == null){
 			mCamera = GetComponent<Camera>();

@@ -194,8 +194,8 @@ public class UnitBattlecrab : BaseUnit {
 	protected override void SubDoCpuAction (BaseUnit enemy)
 	{
 		// While rising in T1 the CPU sometimes skips charging so the charged top attack can build.
-		bool isGird = GetPicIndex() == PIC_IDX_ATK_T1 && GetJumpMoveY() > 0f && RandomManager.Instance.GetRand() < 0.3f;
-		if( IsAbleNextCpuCharge() && !isGird ) {
+		bool skipChargeFlg = GetPicIndex() == PIC_IDX_ATK_T1 && GetJumpMoveY() > 0f && RandomManager.Instance.GetRand() < 0.3f;
+		if( IsAbleNextCpuCharge() && !skipChargeFlg ) {
 			float deg = GetEnemyPosDeg(enemy);
 			if( RandomManager.Instance.GetRand() < 0.2f ) {
 				deg = 90f;

@@ -224,12 +224,12 @@ public class UnitPriest : BaseUnit
     {
         // The pose has to be saved before base.SubLanding, which may change it; -1 means no
         // bounce.
-        int predPic = -1;
+        int landingPic = -1;
         switch( GetPicIndex() )
         {
         // 攻撃（下）
         case PIC_IDX_ATK_B:
-            predPic = GetPicIndex();
+            landingPic = GetPicIndex();
             break;
         }
 
@@ -237,11 +237,11 @@ public class UnitPriest : BaseUnit
 
         // Only a hard landing from the down attack bounces: falling faster than 1.5 gives a
         // rebound of 20%, e.g. -2.0 becomes a jump of 0.4.
-        if( predPic > 0 && jumpMoveY < -1.5f )
+        if( landingPic > 0 && jumpMoveY < -1.5f )
         {
             DoWalk( 0.0f );
             DoJump( jumpMoveY * -0.2f );
-            ChangePic( predPic );
+            ChangePic( landingPic );
         
             // 3段フラッシュ
 

@@ -319,7 +319,7 @@ public class UnitStumpy : BaseUnit
 				mShurikenList.Add(shuriken);
 			}
 		}
-		//全GameObjektをチェック
+		//全GameObjectをチェック
 		foreach (BulletShuriken shuriken in mShurikenList){
 			if (!shuriken.IsObjEnable()){
 				return shuriken;
@@ -343,9 +343,9 @@ public class UnitStumpy : BaseUnit
 			seedNow.LetDry();
 		}
 
-		var g = GetSeed(mCurrentSeedIndex);
-		if (g != null){
-			g.Shoot(this, posX, posY, powerX, powerY);
+		var seedNext = GetSeed(mCurrentSeedIndex);
+		if (seedNext != null){
+			seedNext.Shoot(this, posX, posY, powerX, powerY);
 			return true;
 		}
 		return false;
