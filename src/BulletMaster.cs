@@ -99,9 +99,8 @@ public class FieldId
 
     public static FieldId.ID GetRandomField()
     {
-        // Starts at 1 to skip ZERO; NUM as the exclusive bound keeps it out.
-        int answerIndex = RandomManager.Instance.GetIntRand( 1, (int)FieldId.ID.NUM );
-        return (FieldId.ID)answerIndex;
+        // Starts at PLAIN to skip ZERO; NUM as the exclusive bound keeps it out.
+        return (FieldId.ID)RandomManager.Instance.GetIntRand( (int)FieldId.ID.PLAIN, (int)FieldId.ID.NUM );
     }
 }
 public class SlingDirectionId

@@ -97,8 +97,7 @@ public class MainCamera : MonoBehaviour
 			mCamera = GetComponent<Camera>();
 		}
 		if (mCamera != null){
-			Rect fieldRect = calcAspect(ASPECT_X, ASPECT_Y);
-			mCamera.rect = fieldRect;
+			mCamera.rect = calcAspect(ASPECT_X, ASPECT_Y);
 		}
 	}
 
@@ -106,7 +105,7 @@ public class MainCamera : MonoBehaviour
 	private Rect calcAspect(float width, float height)
 	{
 		float baseAspect = width / height;
-		float displayAspect = (float)Screen.width / (float)Screen.height;
+		float displayAspect = (float)Screen.width / Screen.height;
 		// Height as a fraction of the screen: a 16:9 screen gives 1.78/1.33, about 1.33.
 		float baseDisplayRatio = displayAspect / baseAspect;
 		//描画位置

@@ -62,12 +62,12 @@ public class UnitDragoon : BaseUnit
                     }
                     else
                     {
-                        return (int)(GetParam().mAttackPower);
+                        return GetParam().mAttackPower;
                     }
                 }
             default:
                 {
-                    return (int)(GetParam().mAttackPower);
+                    return GetParam().mAttackPower;
                 }
         }
     }

@@ -197,7 +197,7 @@ public class UnitGentleman : BaseUnit
                 }
             default:
                 {
-                    return (int)(GetParam().mAttackPower);
+                    return GetParam().mAttackPower;
                 }
         }
     }
