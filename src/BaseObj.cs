@@ -82,7 +82,7 @@ public class BaseObj : MonoBehaviour
 		// and y is clamped at 0, so landing is detected by y reaching exactly 0.
 		if (GetPosY() > 0.0f)
 		{
-			mJumpMoveY -= 4.0f * SubGetGravityRatio() * deltaTime;
+			mJumpMoveY -= GameConst.GRAVITY * SubGetGravityRatio() * deltaTime;
 			
 			AddPosY(mJumpMoveY * deltaTime, true);
 			
@@ -194,13 +194,13 @@ public class BaseObj : MonoBehaviour
 		
 		if (limitStop == true)
 		{
-			if (pos.x < -0.75f)
+			if (pos.x < GameConst.FIELD_LEFT_X)
 			{
-				pos.x = -0.75f;
+				pos.x = GameConst.FIELD_LEFT_X;
 			}
-			else if (pos.x > 0.75f)
+			else if (pos.x > GameConst.FIELD_RIGHT_X)
 			{
-				pos.x = 0.75f;
+				pos.x = GameConst.FIELD_RIGHT_X;
 			}
 		}
 		

@@ -75,7 +75,7 @@ public class BulletBone : BaseBullet
         MyGameobjectUtil.SetLocalEulerZ(SPRITE_POSE.gameObject, mRotateDeg);
 
         //向きに関わらず場外に出た場合は弾を消す
-        if (GetPosX() < -1.0f || GetPosX() > 1.0f || GetPosY() < 0.0f || GetPosY() > 1.25f)
+        if (GetPosX() < GameConst.BULLET_FIELD_LEFT_X || GetPosX() > GameConst.BULLET_FIELD_RIGHT_X || GetPosY() < 0.0f || GetPosY() > GameConst.BULLET_FIELD_TOP_Y)
         {
             SetObjEnable(false);
         }

@@ -125,10 +125,10 @@ public class BulletSummon : BaseBullet {
 			}
 			// Past ±0.75 the pigeon turns back toward the centre, keeping it inside the ±1 cull
 			// bounds below.
-			if( GetPosX() < -0.75f ) {
+			if( GetPosX() < GameConst.FIELD_LEFT_X ) {
 				SetLeftFlg(false);
 			}
-			else if( GetPosX() > 0.75f ) {
+			else if( GetPosX() > GameConst.FIELD_RIGHT_X ) {
 				SetLeftFlg(true);
 			}
 			break;
@@ -227,7 +227,7 @@ public class BulletSummon : BaseBullet {
 
 		// Any summon leaving x in [-1, 1] or y in [0, 1.25] is removed, whatever its remaining
 		// lifetime.
-		if( GetPosX() < -1f || GetPosX() > 1f || GetPosY() < 0f || GetPosY() > 1.25f ) {
+		if( GetPosX() < GameConst.BULLET_FIELD_LEFT_X || GetPosX() > GameConst.BULLET_FIELD_RIGHT_X || GetPosY() < 0f || GetPosY() > GameConst.BULLET_FIELD_TOP_Y ) {
 			SetObjEnable(false);
 		}
 	}

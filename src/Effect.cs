@@ -21,7 +21,7 @@ public class Effect : MonoBehaviour {
 		UpdateEffect(Time.deltaTime);
 	}
 
-	public void PlayEffect(EffectId.ID id, ColorId.ID color = default(ColorId.ID), bool leftFlg = false)
+	public void PlayEffect(EffectId.ID id, ColorId.ID color = ColorId.ID.ZERO, bool leftFlg = false)
 	{
 		gameObject.SetActive( true );
 		mEffectId = id;
@@ -32,8 +32,8 @@ public class Effect : MonoBehaviour {
 		}
 		if( mSpriteRenderer != null ) {
 			mSpriteRenderer.flipX = leftFlg;
-			// The default colour id leaves the renderer's current colour unchanged.
-			if( color != default(ColorId.ID) ) {
+			// ZERO leaves the renderer's current colour unchanged.
+			if( color != ColorId.ID.ZERO ) {
 				mSpriteRenderer.color = ColorMaster.GetColor(color);
 			}
 		}

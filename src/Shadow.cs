@@ -8,7 +8,7 @@ public class Shadow : MonoBehaviour {
 		MyGameobjectUtil.SetLocalPositionX(gameObject, x);
 		// Height at or above 1 gives the smallest, faintest shadow: scale 0.5 and alpha 0; at
 		// height 0 it is scale 1 and alpha 0.4.
-		float ratio = y / 1f;
+		float ratio = y / GameConst.FIELD_HEIGHT;
 		if( ratio > 1f ) {
 			ratio = 1f;
 		}

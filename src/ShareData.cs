@@ -77,8 +77,9 @@ public class ShareData
             // Built lazily and cached; call ResetPlayableUnitList after any unlock so the next
             // draw rebuilds it.
             mPlayableUnitList = new List<UnitId.ID>();
-            // Ids 3..27 are the real units; ZERO, DOLL and RANDOM below 3 are never offered.
-            for( int i = 3; i < 28; i++ )
+            // KNIGHT to NECROMANCER are the real units; ZERO, DOLL and RANDOM below KNIGHT are never
+            // offered.
+            for( int i = (int)UnitId.ID.KNIGHT; i < (int)UnitId.ID.NUM; i++ )
             {
                 UnitId.ID id = (UnitId.ID)i;
                 if( Global.Instance.GetRankingSD().CheckUnlock(id) &&

@@ -149,8 +149,8 @@ public class SystemSaveData
         mSlingRange = 5;
         mLastSelectUnit1P = (int)UnitId.ID.KNIGHT;
         mLastSelectUnit2P = mLastSelectUnit1P;
-        mVolumeBgm = 5;
-        mVolumeSe = 5;
+        mVolumeBgm = GameConst.DEFAULT_BGM_VOLUME;
+        mVolumeSe = GameConst.DEFAULT_SE_VOLUME;
     }
 
     // プレイ時間を足す

@@ -44,9 +44,8 @@ public class UnitId
 
     public static UnitId.ID GetRandomUnit()
     {
-        // Upper bound 28 is exclusive, giving KNIGHT..NECROMANCER; it must be moved if units are
-        // added after NECROMANCER.
-        return (UnitId.ID)( RandomManager.Instance.GetIntRand( 3, 28 ) );
+        // The upper bound NUM is exclusive, giving KNIGHT..NECROMANCER.
+        return (UnitId.ID)( RandomManager.Instance.GetIntRand( (int)UnitId.ID.KNIGHT, (int)UnitId.ID.NUM ) );
     }
 }
 /// <summary>
